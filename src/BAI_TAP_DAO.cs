@@ -103,7 +103,7 @@ namespace DAO
                     XmlNode subNodeTheCo_QuanTrang = subNodeTheCo.ChildNodes[1];
                     for (int i = 0; i < subNodeTheCo_QuanTrang.ChildNodes.Count; i++)
                     {
-                        theCoQuanDen += String.Format("Den {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Ten"].Value);
+                        theCoQuanDen += String.Format("Trang {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Ten"].Value);
                         theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Dong"].Value);
                         theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Cot"].Value);
                     }

@@ -76,10 +76,8 @@ namespace DAO
             {
                 writeElement = xmlDocument.CreateElement("HE_THONG");
                 XmlElement DientruElement = xmlDocument.CreateElement("DIEM_TRU");
-                // System values are written in plain text here, while getAllTHIETLAPHETHONG_DAO
-                // runs them through DecryptString.
-                DientruElement.SetAttribute("DiSai", Object.Disai.ToString());
-                DientruElement.SetAttribute("GoiY", Object.Goiy);
+                DientruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
+                DientruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
                 writeElement.InsertAfter(DientruElement, writeElement.LastChild);
 
             }
@@ -92,8 +90,8 @@ namespace DAO
         {
             XmlElement writeElement = xmlDocument.CreateElement("HE_THONG");
             XmlElement DientruElement = xmlDocument.CreateElement("DIEM_TRU");
-            DientruElement.SetAttribute("DiSai", Object.Disai.ToString());
-            DientruElement.SetAttribute("GoiY", Object.Goiy);
+            DientruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
+            DientruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
 
             writeElement.InsertAfter(DientruElement, writeElement.LastChild);
             return writeElement;

@@ -79,6 +79,7 @@ namespace DAO.Tests
             Assert.Equal("10", row["DiemToiDa"]);
             Assert.Equal("Đi hậu", row["GoiYBaiTap"]);
             Assert.Equal("", row["DuongDanFileAmThanh"]);
+            Assert.Equal("Den 1:VD15Trang 1:VT85", row["TheCo"]);
             Assert.Equal("Bien 1:Nuoc Di 1:47", row["DanhSachBien"]);
             Assert.Equal("", table.Rows[1]["TheCo"]);
             Assert.Equal("", table.Rows[1]["DanhSachBien"]);
@@ -232,7 +233,7 @@ namespace DAO.Tests
         }
 
         [Fact]
-        public void ThongSoChuongTrinh_UserSettings()
+        public void ThongSoChuongTrinh_UserAndSystemSettings()
         {
             THONG_SO_CHUONG_TRINH_DAO dao = new THONG_SO_CHUONG_TRINH_DAO("VN");
             THONG_SO_CHUONG_TRINH_DTO thongSo = new THONG_SO_CHUONG_TRINH_DTO { Loaithietlap = "NGUOI_DUNG", Manguoidung = "000001", Mangonngu = "VN", Maskin = "GO", Giatri = true };
@@ -253,6 +254,12 @@ namespace DAO.Tests
             Assert.Equal(1, dao.delete_DAO(thongSo));
             Assert.Empty(dao.getAllTHIETLAPNGUOIDUNG_DAO().Rows);
             Assert.Equal(0, dao.delete_DAO(thongSo));
+
+            Assert.Equal(1, dao.insert_DAO(new THONG_SO_CHUONG_TRINH_DTO { Loaithietlap = "HE_THONG", Disai = 3, Goiy = "Gợi ý 2" }));
+            table = dao.getAllTHIETLAPHETHONG_DAO();
+            Assert.NotNull(table);
+            Assert.Equal(new[] { "3" }, Column(table, "DiSai"));
+            Assert.Equal(new[] { "Gợi ý 2" }, Column(table, "GoiY"));
         }
     }
 }
