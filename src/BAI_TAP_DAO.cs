@@ -339,6 +339,7 @@ namespace DAO
 
                     XmlElement batQuan = xmlDocument.CreateElement("BAT_QUAN");
                     batQuan.SetAttribute("GiaTri", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.BatQuan));
+                    nuocDiQuanCo.AppendChild(batQuan);
                     viTriNguon = xmlDocument.CreateElement("VITRI_DICH");
                     viTriNguon.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Cot.ToString()));
                     viTriNguon.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Dong.ToString()));
@@ -383,6 +384,7 @@ namespace DAO
 
                     batQuan = xmlDocument.CreateElement("BAT_QUAN");
                     batQuan.SetAttribute("GiaTri", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.BatQuan));
+                    nuocDiQuanCo.AppendChild(batQuan);
                     viTriNguon = xmlDocument.CreateElement("VITRI_DICH");
                     viTriNguon.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Cot.ToString()));
                     viTriNguon.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Dong.ToString()));

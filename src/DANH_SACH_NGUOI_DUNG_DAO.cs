@@ -162,6 +162,7 @@ namespace DAO
                         obj.Nickname = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["NickName"].Value);
                         obj.Matkhau = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["MatKhau"].Value);
                         obj.Hoten = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["HoTen"].Value);
+                        obj.Ngaysinh = DateTime.Parse(EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["NgaySinh"].Value));
                         obj.Diachi = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["DiaChi"].Value);
                         obj.Email = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["Email"].Value);
                         obj.Dienthoai = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["DienThoai"].Value);
@@ -267,6 +268,7 @@ namespace DAO
                 node.Attributes["NickName"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Nickname);
                 node.Attributes["MatKhau"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Matkhau);
                 node.Attributes["HoTen"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Hoten);
+                node.Attributes["NgaySinh"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Ngaysinh.ToString());
                 node.Attributes["DiaChi"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Diachi);
                 node.Attributes["Email"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Email);                
                 node.Attributes["DienThoai"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Dienthoai);

@@ -223,13 +223,11 @@ namespace DAO
                 else
                 {
                     XmlNodeList buoc = qcNode.ChildNodes;
-                    foreach (XmlNode xmlnode in buoc)
+                    foreach (XmlNode xmlnode in buoc.Cast<XmlNode>().ToList())
                     {
                         if (EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(xmlnode.Attributes["STT"].Value)
                             == Object.Buoc)
                         {
-                            // Removing a node during foreach over the live ChildNodes list shifts
-                            // the items that remain.
                             qcNode.RemoveChild(xmlnode);
                         }
                     }

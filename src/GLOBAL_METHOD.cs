@@ -11,7 +11,8 @@ namespace DAO
     {
         /// <summary>
         /// Returns the smallest gap above the first ID, else max+1, as six digits. Example: IDs
-        /// 1,2,4 give "000003", IDs 1,2,3 give "000004", and no IDs give "000001".
+        /// 1,2,4 give "000003", IDs 1,2,3 give "000004", and no IDs give "000001". A file that
+        /// cannot be read, or a stored ID that is missing or not a number, is thrown to the caller.
         /// </summary>
         public static string getNewID(string fileName,string IDName,string tagName)
         {
@@ -29,8 +30,6 @@ namespace DAO
                 
                 foreach (XmlNode xmlNode in xmlNodeList)
                 {
-                    // One ID that does not parse or decrypt sends control to the catch, which
-                    // returns "000001" even if that ID is already in use.
                     IDlist.Add(int.Parse(EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(
                         xmlNode.Attributes[IDName].Value)));
                 }
@@ -65,7 +64,7 @@ namespace DAO
             }
             catch (Exception)
             {
-                return "000001";
+                throw;
             }
         }
 

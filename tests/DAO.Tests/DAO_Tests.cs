@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using DAO;
 using DTO;
 using Xunit;
@@ -61,7 +62,9 @@ namespace DAO.Tests
             NUOC_DI_DTO nuocDi = new NUOC_DI_DTO();
             nuocDi.NuocDiQuanCoTrang.Ten = "HT";
             nuocDi.NuocDiQuanCoTrang.ViTriNguon = new VI_TRI_DTO { Dong = 7, Cot = 4 };
+            nuocDi.NuocDiQuanCoTrang.BatQuan = "xT";
             nuocDi.NuocDiQuanCoDen.ViTriNguon = new VI_TRI_DTO { Dong = 2, Cot = 6 };
+            nuocDi.NuocDiQuanCoDen.BatQuan = "xD";
             BIEN_DTO bien = new BIEN_DTO();
             bien.DanhSachNuocDi.Add(nuocDi);
             baiTap.DanhSachBien.Add(bien);
@@ -95,6 +98,17 @@ namespace DAO.Tests
             Assert.Equal("Chiếu hết sau hai nước", dao.getBaiTapByID_DAO("000001").Ten);
             Assert.Equal(new[] { "000002", "000001" }, Column(dao.getAllBaiTap_DAO(), "MaSo"));
             Assert.Equal(0, dao.update_DAO(new BAI_TAP_DTO { MaSo = "000009" }));
+
+            // Both sides' captures are saved, and an exercise whose MaSo can't be read stops the
+            // next insert rather than letting it reuse an id.
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, copy, "DANH_SACH_BAI_TAP_VN.xml");
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            Assert.Equal(new[] { "xT", "xD" }, document.GetElementsByTagName("BAT_QUAN").Cast<XmlElement>()
+                .Select(element => EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(element.GetAttribute("GiaTri"))).ToArray());
+            document.DocumentElement.AppendChild(document.CreateElement("BAI_TAP"));
+            document.Save(file);
+            Assert.Equal(0, dao.insert_DAO(new BAI_TAP_DTO { Ten = "Mới", ChuoiNuocDi = "", LoaiBaiTap = "1", HinhAnh = "" }));
         }
 
         [Fact]
