@@ -58,7 +58,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllBaiTap_DAO()
         {
-            String currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument document = new XmlDocument();
             document.Load(fileName);
 
@@ -160,10 +159,8 @@ namespace DAO
         /// </summary>
         public BAI_TAP_DTO getBaiTapByID_DAO(String id)
         {
-            String currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.Load(fileName);
-            DataTable dataTable = new DataTable();
             BAI_TAP_DTO dto = new BAI_TAP_DTO();
             try
             {
@@ -200,13 +197,8 @@ namespace DAO
         {
             try
             {
-                String currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(fileName);
-
-                String path = fileName;
-
-                XmlNodeList baiTapList = xmlDocument.GetElementsByTagName("BAI_TAP");
 
                 XmlElement elementBaiTap = xmlDocument.GetElementById(EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.MaSo));
                 // This throws if the id is not found or the element is not a direct child of the
@@ -219,7 +211,7 @@ namespace DAO
                 // nothing after it, such as a trailing comment.
                 XmlNode root = xmlDocument.LastChild;
                 root.InsertAfter(newElement, root.LastChild);
-                xmlDocument.Save(path);
+                xmlDocument.Save(fileName);
                 return 1;
             }
             catch (Exception)
@@ -310,7 +302,7 @@ namespace DAO
             newBaiTap.AppendChild(theCo);
 
 
-            XmlElement btBien = xmlDocument.CreateElement("BIEN");
+            XmlElement btBien;
             XmlElement nuocDi;
             XmlElement nuocDiQuanCo;
             

@@ -78,8 +78,7 @@ namespace DAO
                 doc.Load(fileName);
                 XmlElement newNode = InsertNewNode(doc, Object);
                 XmlNodeList list = doc.GetElementsByTagName("DS_NGUOI_DUNG");
-                XmlNode node = null;
-                node = list.Item(0);
+                XmlNode node = list.Item(0);
 
                 node.InsertAfter(newNode, node.LastChild);
 
@@ -95,8 +94,6 @@ namespace DAO
 
         public string KiemTraDangNhap_DAO(string tendn, string pass)
         {
-            string folderName = AppDomain.CurrentDomain.BaseDirectory;
-
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             try
@@ -120,8 +117,6 @@ namespace DAO
         }
         public int KiemTraDangky_DAO(string tendn)
         {
-            string folderName = AppDomain.CurrentDomain.BaseDirectory;
-
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             try
@@ -144,8 +139,6 @@ namespace DAO
         }
         public DANH_SACH_NGUOI_DUNG_DTO LayThongTinNguoiDung_DAO(string tendn, string pass)
         {
-            string folderName = AppDomain.CurrentDomain.BaseDirectory;
-
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             try
@@ -180,8 +173,6 @@ namespace DAO
         }
         public DANH_SACH_NGUOI_DUNG_DTO LayThongTinNguoiDungid_DAO(string maso)
         {
-            string folderName = AppDomain.CurrentDomain.BaseDirectory;
-
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             try
@@ -191,9 +182,7 @@ namespace DAO
                 obj.Maso = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["MaSo"].Value);
                 obj.Nickname = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["NickName"].Value);
                 obj.Matkhau = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["MatKhau"].Value);
-                var day = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["NgaySinh"].Value);
-                DateTime time = DateTime.Parse(day);
-                obj.Ngaysinh = time;
+                obj.Ngaysinh = DateTime.Parse(EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["NgaySinh"].Value));
                 obj.Hoten = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["HoTen"].Value);
                 obj.Diachi = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["DiaChi"].Value);
                 obj.Email = EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(ele.Attributes["Email"].Value);
@@ -212,7 +201,6 @@ namespace DAO
 
         public DataTable getAllNguoiDung_DAO()
         {
-            string AppPath = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             DataTable table = new DataTable();
@@ -259,7 +247,6 @@ namespace DAO
         {
             try
             {
-                string folderName = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument doc = new XmlDocument();
                 doc.Load(fileName);
                 XmlNodeList list = doc.GetElementsByTagName("NGUOI_DUNG");
@@ -273,8 +260,7 @@ namespace DAO
                 node.Attributes["Email"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Email);                
                 node.Attributes["DienThoai"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Dienthoai);
                 node.Attributes["Lop"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Lop);
-                var str = Object.Tongdiem.ToString();
-                node.Attributes["TongSoDiem"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(str);
+                node.Attributes["TongSoDiem"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Tongdiem.ToString());
                 node.Attributes["HinhDaiDien"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Hinhdaidien);
 
                 doc.Save(fileName);
@@ -290,7 +276,6 @@ namespace DAO
         {
             try
             {
-                string folderName = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument doc = new XmlDocument();
                 doc.Load(fileName);
                 XmlNodeList list = doc.GetElementsByTagName("NGUOI_DUNG");

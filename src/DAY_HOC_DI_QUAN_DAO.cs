@@ -92,15 +92,11 @@ namespace DAO
                 xmlDocument.Load(fileName);
 
                 XmlElement buocElement = InsertNewNode(xmlDocument, Object);
-                XmlNodeList xmlNodeList = null;
-                XmlNode xmlNode = null;
-                string m_TenQuanCo = Object.TenQuanCo;
-
-                XmlNode xmlOldNode = ExistNodeQuanCo(xmlDocument, m_TenQuanCo);
+                XmlNode xmlOldNode = ExistNodeQuanCo(xmlDocument, Object.TenQuanCo);
                 if (xmlOldNode == null)
                 {
                     XmlElement xmlElement = xmlDocument.CreateElement("QUAN_CO");
-                    xmlElement.SetAttribute("Ten", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(m_TenQuanCo));
+                    xmlElement.SetAttribute("Ten", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.TenQuanCo));
                     xmlElement.AppendChild(buocElement);
                     // LastChild must be the root element, so a trailing comment or processing
                     // instruction after the root would get the new piece attached in the wrong
@@ -131,7 +127,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllBaiViet_DAO()
         {
-            string myPath = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(fileName);
@@ -171,7 +166,6 @@ namespace DAO
         {
             try
             {
-                string myPath = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.XmlResolver = null;
                 xmlDocument.Load(fileName);
@@ -209,7 +203,6 @@ namespace DAO
         {
             try
             {
-                string myPath = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.XmlResolver = null;
                 xmlDocument.Load(fileName);
@@ -235,7 +228,7 @@ namespace DAO
                 xmlDocument.Save(fileName);
                 return 1;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return 0;
             }

@@ -46,7 +46,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllDAYHOCGHICHEP_DAO()
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(this.fileName);
             DataTable dataTable = new DataTable();
@@ -170,7 +169,6 @@ namespace DAO
         {
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(this.fileName);
                 XmlNodeList xmlNodeList = xmlDocument.GetElementsByTagName("BUOC");
@@ -195,7 +193,6 @@ namespace DAO
         {
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(this.fileName);
                 XmlNodeList xmlNodeList = xmlDocument.GetElementsByTagName("BUOC");

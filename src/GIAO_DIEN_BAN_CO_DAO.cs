@@ -143,8 +143,7 @@ namespace DAO
                 XmlNodeList xmlNodeList = xmlDoc.GetElementsByTagName("DS_SKIN");
 
                 //add node vào thẻ
-                XmlNode xmlNode = null;
-                xmlNode = xmlNodeList.Item(0);
+                XmlNode xmlNode = xmlNodeList.Item(0);
                 // Throws, and so returns 0, if the file has no DS_SKIN element.
                 xmlNode.InsertAfter(newElement, xmlNode.LastChild);
 
@@ -168,7 +167,6 @@ namespace DAO
         //Select GIAO_DIEN_BAN_CO bằng mã skin
         public GIAO_DIEN_BAN_CO_DTO getGIAODIENid_DAO(string id)
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.Load(this.fileName);
             GIAO_DIEN_BAN_CO_DTO Object = new GIAO_DIEN_BAN_CO_DTO();
@@ -195,7 +193,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllGIAODIEN_DAO()
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(this.fileName);
             DataTable dataTable = new DataTable();
@@ -234,7 +231,6 @@ namespace DAO
         {
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(this.fileName);
 
@@ -260,7 +256,6 @@ namespace DAO
         {
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(this.fileName);
                 XmlNodeList xmlNodeList = xmlDocument.GetElementsByTagName("SKIN");

@@ -74,7 +74,6 @@ namespace DAO
         /// </summary>
         public static XmlNode GetNode(XmlNodeList  xmlNodeList, string xmlAttributeName, string xmlAttributeValue)
         {
-            XmlNode node = null;
             foreach (XmlNode xmlnode in xmlNodeList)
             {
                 if (EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(xmlnode.Attributes[xmlAttributeName].Value) == xmlAttributeValue)
@@ -82,7 +81,7 @@ namespace DAO
                     return xmlnode;
                 }
             }
-            return node;
+            return null;
         }
         /// <summary>
         /// Searches only the first parent that matches; among its children the last match wins. A

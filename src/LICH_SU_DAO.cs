@@ -58,8 +58,7 @@ namespace DAO
                 XmlElement newNode = InsertNewNode(doc, Object);
                 XmlNodeList list = null;
                 XmlNode node = null;
-                string NgonNgu = Object.NgonNgu;
-                switch (NgonNgu)
+                switch (Object.NgonNgu)
                 {
                     case "VN":
                         list = doc.GetElementsByTagName("VN");
@@ -84,7 +83,6 @@ namespace DAO
 
         public DataTable getAllBaiViet_DAO()
         {
-            string AppPath = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             DataTable table = new DataTable();
@@ -128,7 +126,6 @@ namespace DAO
         {
             try
             {
-                string folderName = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument doc = new XmlDocument();
                 doc.Load(fileName);
                 XmlNodeList list = doc.GetElementsByTagName("BAI_VIET");
@@ -149,7 +146,6 @@ namespace DAO
         {
             try
             {
-                string folderName = AppDomain.CurrentDomain.BaseDirectory;
                 XmlDocument doc = new XmlDocument();
                 doc.Load(fileName);
                 XmlNodeList list = doc.GetElementsByTagName("BAI_VIET");

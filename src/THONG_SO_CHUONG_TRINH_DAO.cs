@@ -109,10 +109,9 @@ namespace DAO
                 xmlDocument.Load(fileName);
                 XmlElement writeElement = InsertNewNodeNguoidung(xmlDocument, Object);
 
-                string m_LoaiThietLap = Object.Loaithietlap;
                 XmlNodeList thongsoNodeList = null;
                 XmlNode thongsoNode = null;
-                switch (m_LoaiThietLap)
+                switch (Object.Loaithietlap)
                 {
                     case "NGUOI_DUNG":
                         // The first THIET_LAP element holds user settings and the second holds
@@ -148,7 +147,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllTHIETLAPNGUOIDUNG_DAO()
         {
-            string myPath = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(fileName);
@@ -185,7 +183,6 @@ namespace DAO
         /// </summary>
         public DataTable getAllTHIETLAPHETHONG_DAO()
         {
-            string myPath = AppDomain.CurrentDomain.BaseDirectory;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(fileName);
@@ -241,8 +238,6 @@ namespace DAO
         {
             try
             {
-                string myPath = AppDomain.CurrentDomain.BaseDirectory;
-                
                 XmlDocument thongsoDocument = new XmlDocument();
                 thongsoDocument.XmlResolver = null;
                 thongsoDocument.Load(fileName);
@@ -270,8 +265,6 @@ namespace DAO
         {
             try
             {
-                string myPath = AppDomain.CurrentDomain.BaseDirectory;
-                
                 XmlDocument thongsoDocument = new XmlDocument();
                 thongsoDocument.XmlResolver = null;
                 thongsoDocument.Load(fileName);
@@ -285,7 +278,7 @@ namespace DAO
                 thongsoDocument.Save(fileName);
                 return 1;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return 0;
             }
