@@ -88,23 +88,23 @@ namespace DAO
                     // THE_CO holds QUAN_DEN first, then QUAN_TRANG. Each holds VI_TRI_QUAN_CO
                     // elements with Ten, Dong and Cot.
                     XmlNode subNodeTheCo_QuanDen = subNodeTheCo.ChildNodes[0];
-                    String theCoQuanDen = "";
+                    String bieuDienTheCo = "";
                     for (int i = 0; i < subNodeTheCo_QuanDen.ChildNodes.Count; i++)
                     {
                         // Each piece adds its label, name, row and column with no separator. For
                         // example, the second piece gives "Den 2:" followed by its name, row and
                         // column.
-                        theCoQuanDen += String.Format("Den {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Ten"].Value);
-                        theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Dong"].Value);
-                        theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Cot"].Value);
+                        bieuDienTheCo += String.Format("Den {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Ten"].Value);
+                        bieuDienTheCo += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Dong"].Value);
+                        bieuDienTheCo += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanDen.ChildNodes[i].Attributes["Cot"].Value);
                     }
 
                     XmlNode subNodeTheCo_QuanTrang = subNodeTheCo.ChildNodes[1];
                     for (int i = 0; i < subNodeTheCo_QuanTrang.ChildNodes.Count; i++)
                     {
-                        theCoQuanDen += String.Format("Trang {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Ten"].Value);
-                        theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Dong"].Value);
-                        theCoQuanDen += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Cot"].Value);
+                        bieuDienTheCo += String.Format("Trang {0}:", i + 1) + EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Ten"].Value);
+                        bieuDienTheCo += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Dong"].Value);
+                        bieuDienTheCo += EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeTheCo_QuanTrang.ChildNodes[i].Attributes["Cot"].Value);
                     }
 
                     String bieuDien3Bien = "";
@@ -139,7 +139,7 @@ namespace DAO
                         EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(elementBaiTap.Attributes["LoaiBaiTap"].Value),
                         EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeBaiTap.Attributes["NoiDung"].Value),
                         EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(subNodeBaiTap.Attributes["DuongDanFileAmThanh"].Value),
-                        theCoQuanDen,
+                        bieuDienTheCo,
                         bieuDien3Bien
                         );
                 }
@@ -332,10 +332,10 @@ namespace DAO
                     XmlElement batQuan = xmlDocument.CreateElement("BAT_QUAN");
                     batQuan.SetAttribute("GiaTri", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.BatQuan));
                     nuocDiQuanCo.AppendChild(batQuan);
-                    viTriNguon = xmlDocument.CreateElement("VITRI_DICH");
-                    viTriNguon.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Cot.ToString()));
-                    viTriNguon.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Dong.ToString()));
-                    nuocDiQuanCo.AppendChild(viTriNguon);
+                    XmlElement viTriDich = xmlDocument.CreateElement("VITRI_DICH");
+                    viTriDich.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Cot.ToString()));
+                    viTriDich.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoTrang.ViTriDich.Dong.ToString()));
+                    nuocDiQuanCo.AppendChild(viTriDich);
 
 
                     XmlElement phongCap = xmlDocument.CreateElement("PHONG_CAP");
@@ -377,10 +377,10 @@ namespace DAO
                     batQuan = xmlDocument.CreateElement("BAT_QUAN");
                     batQuan.SetAttribute("GiaTri", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.BatQuan));
                     nuocDiQuanCo.AppendChild(batQuan);
-                    viTriNguon = xmlDocument.CreateElement("VITRI_DICH");
-                    viTriNguon.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Cot.ToString()));
-                    viTriNguon.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Dong.ToString()));
-                    nuocDiQuanCo.AppendChild(viTriNguon);
+                    viTriDich = xmlDocument.CreateElement("VITRI_DICH");
+                    viTriDich.SetAttribute("Cot", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Cot.ToString()));
+                    viTriDich.SetAttribute("Dong", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(n.NuocDiQuanCoDen.ViTriDich.Dong.ToString()));
+                    nuocDiQuanCo.AppendChild(viTriDich);
 
 
                     phongCap = xmlDocument.CreateElement("PHONG_CAP");

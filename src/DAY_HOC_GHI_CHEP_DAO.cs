@@ -81,25 +81,25 @@ namespace DAO
         // Tạo node mới
         private XmlElement InsertNewNode(XmlDocument xmlDocument, DAY_HOC_GHI_CHEP_DTO Object)
         {
-            XmlElement xmlNode1 = xmlDocument.CreateElement("BUOC");
+            XmlElement buocElement = xmlDocument.CreateElement("BUOC");
             // Stt is the key that update_DAO and delete_DAO match on, so it should be unique
             // across both sections.
-            xmlNode1.SetAttribute("Stt", Object.Stt.ToString());
+            buocElement.SetAttribute("Stt", Object.Stt.ToString());
 
-            XmlElement xmlNode2 = xmlDocument.CreateElement("TUA_DE"); 
-            xmlNode2.SetAttribute("TuaDe", Object.Tuade);
-            xmlNode1.AppendChild(xmlNode2);
+            XmlElement tuaDeElement = xmlDocument.CreateElement("TUA_DE"); 
+            tuaDeElement.SetAttribute("TuaDe", Object.Tuade);
+            buocElement.AppendChild(tuaDeElement);
 
-            XmlElement xmlNode3 = xmlDocument.CreateElement("NOI_DUNG");
-            xmlNode3.SetAttribute("Nd", Object.Noidung);
-            xmlNode1.AppendChild(xmlNode3);
+            XmlElement noiDungElement = xmlDocument.CreateElement("NOI_DUNG");
+            noiDungElement.SetAttribute("Nd", Object.Noidung);
+            buocElement.AppendChild(noiDungElement);
 
             // Child order here fixes the Item(0..2) indexes that the read and update methods use.
-            XmlElement xmlNode4 = xmlDocument.CreateElement("HINH_ANH");
-            xmlNode4.SetAttribute("DuongDan", Object.Duongdan);
-            xmlNode1.AppendChild(xmlNode4);
+            XmlElement hinhAnhElement = xmlDocument.CreateElement("HINH_ANH");
+            hinhAnhElement.SetAttribute("DuongDan", Object.Duongdan);
+            buocElement.AppendChild(hinhAnhElement);
 
-            return xmlNode1;
+            return buocElement;
         }
 
         //Lấy thẻ trong xmlnodelist (Ham Support)

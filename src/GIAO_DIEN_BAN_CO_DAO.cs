@@ -79,18 +79,18 @@ namespace DAO
             hinhAnh.Add("quanden/CD.jpg");
             #endregion
 
-            XmlElement xmlElement1 = xmlDocument.CreateElement("SKIN");
-            xmlElement1.SetAttribute("MaSkin", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Maskin));
-            xmlElement1.SetAttribute("Ten", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Ten));
-            xmlElement1.SetAttribute("Thumbnail", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Thumbnail));
+            XmlElement skinElement = xmlDocument.CreateElement("SKIN");
+            skinElement.SetAttribute("MaSkin", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Maskin));
+            skinElement.SetAttribute("Ten", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Ten));
+            skinElement.SetAttribute("Thumbnail", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Thumbnail));
 
-            XmlElement xmlElement2 = xmlDocument.CreateElement("BANCO");
+            XmlElement banCoElement = xmlDocument.CreateElement("BANCO");
             // The stored board path is built from the skin name, so renaming a skin in update_DAO
             // does not move these paths.
-            xmlElement2.SetAttribute("HinhBanCo", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString("Resources/" + Object.Ten +"/BanCo/" + Object.Hinhbanco));
-            xmlElement1.AppendChild(xmlElement2);
+            banCoElement.SetAttribute("HinhBanCo", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString("Resources/" + Object.Ten +"/BanCo/" + Object.Hinhbanco));
+            skinElement.AppendChild(banCoElement);
 
-            XmlElement xmlElement3 = xmlDocument.CreateElement("DS_HA_QUANCO");
+            XmlElement dsHaQuanCoElement = xmlDocument.CreateElement("DS_HA_QUANCO");
             // Always writes all twelve HA_QUANCO children whatever the DTO holds. The piece image
             // paths depend only on Object.Ten.
             for (int i = 0; i < maQuanCo.Count; i++)
@@ -98,11 +98,11 @@ namespace DAO
                 XmlElement tempElement = xmlDocument.CreateElement("HA_QUANCO");
                 tempElement.SetAttribute("MaQuanCo", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(maQuanCo[i]));
                 tempElement.SetAttribute("HinhAnh", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString("Resources/" + Object.Ten + "/QuanCo/" + hinhAnh[i]));
-                xmlElement3.AppendChild(tempElement);
+                dsHaQuanCoElement.AppendChild(tempElement);
             }
-            xmlElement1.AppendChild(xmlElement3);
+            skinElement.AppendChild(dsHaQuanCoElement);
 
-            return xmlElement1;
+            return skinElement;
         }
 
         //Lấy thẻ trong xmlnodelist (Ham Support)

@@ -96,14 +96,13 @@ namespace DAO
                 if (EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(xmlnode.Attributes[xmlParentAttributeName].Value) 
                     == xmlParentAttributeValue)
                 {
-                    XmlNodeList xmlNodeList1 = xmlnode.ChildNodes;
-                    foreach (XmlNode xmlnode1 in xmlNodeList1)
+                    foreach (XmlNode childNode in xmlnode.ChildNodes)
                     {
-                        if (xmlnode1.Attributes != null && xmlnode1.Attributes[xmlChildAttributeName] != null
-                            && EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(xmlnode1.Attributes[xmlChildAttributeName].Value)
+                        if (childNode.Attributes != null && childNode.Attributes[xmlChildAttributeName] != null
+                            && EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(childNode.Attributes[xmlChildAttributeName].Value)
                         == xmlChildAttributeValue)
                         {
-                            node = xmlnode1;
+                            node = childNode;
                         }
                     }
                     break;

@@ -59,26 +59,26 @@ namespace DAO
             if (Object.Loaithietlap == "NGUOI_DUNG")
             {
                 writeElement = xmlDocument.CreateElement("NGUOI_DUNG");
-                XmlElement NgonngnElement = xmlDocument.CreateElement("NGON_NGU");
+                XmlElement NgonnguElement = xmlDocument.CreateElement("NGON_NGU");
                 XmlElement SkinElement = xmlDocument.CreateElement("SKIN");
                 XmlElement fullScr = xmlDocument.CreateElement("FULLSCR");
                 writeElement.SetAttribute("MaNguoiDung", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Manguoidung));
-                NgonngnElement.SetAttribute("MaNgonNgu", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Mangonngu));
+                NgonnguElement.SetAttribute("MaNgonNgu", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Mangonngu));
                 SkinElement.SetAttribute("MaSkin", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Maskin.ToString()));
                 fullScr.SetAttribute("GiaTri", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Giatri.ToString()));
                 // Child order NGON_NGU, SKIN, FULLSCR is relied on by index in the readers and in
                 // update_DAO, so it must not change.
-                writeElement.InsertAfter(NgonngnElement, writeElement.LastChild);
+                writeElement.InsertAfter(NgonnguElement, writeElement.LastChild);
                 writeElement.InsertAfter(SkinElement, writeElement.LastChild);
                 writeElement.InsertAfter(fullScr, writeElement.LastChild);
             }
             else
             {
                 writeElement = xmlDocument.CreateElement("HE_THONG");
-                XmlElement DientruElement = xmlDocument.CreateElement("DIEM_TRU");
-                DientruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
-                DientruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
-                writeElement.InsertAfter(DientruElement, writeElement.LastChild);
+                XmlElement DiemtruElement = xmlDocument.CreateElement("DIEM_TRU");
+                DiemtruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
+                DiemtruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
+                writeElement.InsertAfter(DiemtruElement, writeElement.LastChild);
 
             }
             return writeElement;
@@ -89,11 +89,11 @@ namespace DAO
         private XmlElement InsertNewNodeHethong(XmlDocument xmlDocument, THONG_SO_CHUONG_TRINH_DTO Object)
         {
             XmlElement writeElement = xmlDocument.CreateElement("HE_THONG");
-            XmlElement DientruElement = xmlDocument.CreateElement("DIEM_TRU");
-            DientruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
-            DientruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
+            XmlElement DiemtruElement = xmlDocument.CreateElement("DIEM_TRU");
+            DiemtruElement.SetAttribute("DiSai", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Disai.ToString()));
+            DiemtruElement.SetAttribute("GoiY", EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Goiy));
 
-            writeElement.InsertAfter(DientruElement, writeElement.LastChild);
+            writeElement.InsertAfter(DiemtruElement, writeElement.LastChild);
             return writeElement;
         }
         /// <summary>
@@ -241,9 +241,9 @@ namespace DAO
                 XmlDocument thongsoDocument = new XmlDocument();
                 thongsoDocument.XmlResolver = null;
                 thongsoDocument.Load(fileName);
-                XmlNodeList thongsoodeList = thongsoDocument.GetElementsByTagName("NGUOI_DUNG");
+                XmlNodeList thongsoNodeList = thongsoDocument.GetElementsByTagName("NGUOI_DUNG");
                 // A null result when no user matches is caught below and reported as 0.
-                XmlNode thongsoNode = GetNode(thongsoodeList, "MaNguoiDung", Object.Manguoidung);
+                XmlNode thongsoNode = GetNode(thongsoNodeList, "MaNguoiDung", Object.Manguoidung);
 
                 thongsoNode.ChildNodes[0].Attributes["MaNgonNgu"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Mangonngu);
                 thongsoNode.ChildNodes[1].Attributes["MaSkin"].Value = EncryptAndDecrypt.EncryptAndDecrypt.EncryptString(Object.Maskin);
@@ -268,8 +268,8 @@ namespace DAO
                 XmlDocument thongsoDocument = new XmlDocument();
                 thongsoDocument.XmlResolver = null;
                 thongsoDocument.Load(fileName);
-                XmlNodeList thongsoodeList = thongsoDocument.GetElementsByTagName("NGUOI_DUNG");
-                XmlNode thongsoNode = GetNode(thongsoodeList, "MaNguoiDung", Object.Manguoidung);
+                XmlNodeList thongsoNodeList = thongsoDocument.GetElementsByTagName("NGUOI_DUNG");
+                XmlNode thongsoNode = GetNode(thongsoNodeList, "MaNguoiDung", Object.Manguoidung);
                 XmlNode thongsoparentNode = thongsoNode.ParentNode;
                 if (thongsoparentNode.ParentNode.Name == "THIET_LAP")
                     thongsoparentNode.RemoveChild(thongsoNode);
