@@ -13,8 +13,7 @@ using Xunit;
 namespace DAO.Tests
 {
     /// <summary>
-    /// One test a job, each through the DAO classes as a caller uses them, on a fresh copy of the
-    /// shipped DATA folder.
+    /// Uses each DAO class as a caller does, on a fresh copy of the shipped DATA folder.
     /// </summary>
     public class DAO_Tests : IDisposable
     {
