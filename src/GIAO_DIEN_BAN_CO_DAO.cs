@@ -212,7 +212,7 @@ namespace DAO
                            EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["Ten"].Value),
                            EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.Attributes["Thumbnail"].Value),
                            EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.ChildNodes.Item(0).Attributes["HinhBanCo"].Value),
-                           EncryptAndDecrypt.EncryptAndDecrypt.DecryptString((node.ChildNodes.Item(1)).ChildNodes[0].Attributes["HinhAnh"].Value));
+                           EncryptAndDecrypt.EncryptAndDecrypt.DecryptString(node.ChildNodes.Item(1).ChildNodes[0].Attributes["HinhAnh"].Value));
                 }
                 return dataTable;
             }
